@@ -5,6 +5,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Views.Animations;
 using Android.Widget;
+using Gecko.FenraVel.Droid.Infrastructure.Services;
 
 namespace Gecko.FenraVel.Droid 
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace Gecko.FenraVel.Droid
 {
@@ -6,13 +7,17 @@ namespace Gecko.FenraVel.Droid
     /// One purchasable store item; ProductId identifies it in the store, IsRecurrent marks a
     /// subscription.
     /// </summary>
+    [DataContract]
     public class ProductTemplateModel
     {
+        [DataMember(Name = "productId")]
         public string ProductId { get; set; }
 
+        [DataMember(Name = "isRecurrent")]
         private bool isRecurrent;
         public bool IsRecurrent => isRecurrent;
 
+        [DataMember(Name = "icon")]
         public string Icon { get; set; }
     }
 

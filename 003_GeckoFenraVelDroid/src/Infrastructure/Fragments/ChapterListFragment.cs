@@ -23,7 +23,7 @@ namespace Gecko.FenraVel.Droid.Infrastructure.Fragments
 
             var facade = new ChapterFacade(Activity);
             var items = facade.GetChapterItems();
-            var adapter = new ChapterListAdapter(Activity, items, GetItemLayout());
+            var adapter = new Presentation.Adapters.ChaptersListAdapter(Activity, items, GetItemLayout());
             adapter.OnItemClick += HandleClick;
 
             var recyclerView = view.FindViewById<RecyclerView>(Resource.Id.recyclerView);
@@ -100,7 +100,7 @@ namespace Gecko.FenraVel.Droid.Infrastructure.Fragments
             }
             catch (Exception ex)
             {
-                var exceptionMessage = FormatterService.FormatMessage(ex, true);
+                var exceptionMessage = ExceptionFormatterService.FormatMessage(ex, true);
                 MessageService.Instance(Activity).LogException(exceptionMessage);
             }
         }

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using Gecko.FenraVel.Droid.Infrastructure.Extensions;
 
 namespace Gecko.FenraVel.Droid.Infrastructure.Services
 {

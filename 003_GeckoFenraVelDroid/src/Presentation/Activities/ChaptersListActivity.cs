@@ -8,9 +8,7 @@ namespace Gecko.FenraVel.Droid.Presentation.Activities
     using Gecko.FenraVel.Droid.Presentation.Fragments;
     using Gecko.FenraVel.Droid.Infrastructure.Services;
     using System;
-    using Gecko.FenraVel.Data.Facades;
     using Gecko.FenraVel.Data.Services;
-    using Gecko.FenraVel.Data.Managers;
     using Gecko.FenraVel.Contracts.Models;
     using Gecko.FenraVel.InAppBilling.Services;
 

@@ -53,7 +53,7 @@ namespace Gecko.FenraVel.Droid.Presentation.Fragments
             {
                 progressBar.Visibility = ViewStates.Gone;
                 errorText.Visibility = ViewStates.Visible;
-                var exceptionMessage = FormatterService.FormatMessage(ex, true);
+                var exceptionMessage = ExceptionFormatterService.FormatMessage(ex, true);
                 var messageService = new MessageService(Activity);
                 messageService.LogException(exceptionMessage);
             }
@@ -80,7 +80,7 @@ namespace Gecko.FenraVel.Droid.Presentation.Fragments
             catch (Exception ex)
             {
                 AnalyticsService.Instance(Activity).TrackEvent("Statistic", "Purchases", "Purchase Error");
-                var exceptionMessage = FormatterService.FormatMessage(ex, true);
+                var exceptionMessage = ExceptionFormatterService.FormatMessage(ex, true);
                 var messageService = new MessageService(Activity);
                 messageService.LogException(exceptionMessage);
             }

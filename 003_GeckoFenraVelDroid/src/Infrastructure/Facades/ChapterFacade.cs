@@ -1,9 +1,10 @@
 using System.Linq;
 using System.Collections.Generic;
 using Android.App;
-using Gecko.FenraVel.Core.Entities;
+using Gecko.FenraVel.Contracts.Models;
+using Gecko.FenraVel.Data.Services;
 
-namespace Gecko.FenraVel.Droid
+namespace Gecko.FenraVel.Droid.Infrastructure.Facades
 {
 	/// <summary>
 	/// Merges chapters and companion apps into one list, all chapters first and then all apps, each
@@ -20,11 +21,11 @@ namespace Gecko.FenraVel.Droid
 
 		public IEnumerable<ChapterListItem> GetChapterItems()
 		{
-			var chapterReader = new PocketChapterReader(activity);
-			var chapters      = chapterReader.ReadAll();
+			var chapterService = new PocketChapterService(activity);
+			var chapters       = chapterService.GetAll();
 
-			var appReader = new PocketAppReader(activity);
-			var apps      = appReader.ReadAll();
+			var appService = new PocketAppService(activity);
+			var apps       = appService.GetAll();
 
 			var list = new List<ChapterListItem>();
 			list.AddRange(chapters.Select(Convert).ToList());

@@ -1,0 +1,9 @@
+using Gecko.FenraVel.Contracts.Models;
+
+namespace Gecko.FenraVel.Contracts.Services
+{
+    public interface IPocketAppService
+    {
+        PocketApp[] GetAll();
+    }
+}

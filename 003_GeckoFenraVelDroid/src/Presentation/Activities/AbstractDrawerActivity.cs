@@ -1,0 +1,19 @@
+using Android.OS;
+using Gecko.FenraVel.Droid.Infrastructure.Activities.Abstract;
+
+namespace Gecko.FenraVel.Droid.Presentation.Activities
+{
+    /// <summary>
+    /// Base of the screens with the drawer menu: the content view comes from the subclass.
+    /// </summary>
+    public abstract class AbstractDrawerActivity : AbstractBaseActivity
+    {
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(GetSetContentViewId());
+        }
+
+        protected abstract int GetSetContentViewId();
+    }
+}
