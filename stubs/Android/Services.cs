@@ -108,7 +108,6 @@ namespace Plugin.InAppBilling
 
     public class InAppBillingProduct
     {
-        public string ProductId { get; internal set; }
         public string Name { get; internal set; }
         public string Description { get; internal set; }
     }
@@ -143,7 +142,7 @@ namespace Plugin.InAppBilling
             var listing = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "store.tsv")).Select(o => o.Split('\t'));
             var products = listing
                 .Where(o => productIds.Contains(o[0]) && (o[3] == "subs") == (itemType == ItemType.Subscription))
-                .Select(o => new InAppBillingProduct { ProductId = o[0], Name = o[1], Description = o[2] });
+                .Select(o => new InAppBillingProduct { Name = o[1], Description = o[2] });
             return Task.FromResult(products.ToList().AsEnumerable());
         }
 

@@ -17,7 +17,6 @@ namespace Android.Views
     public enum ViewStates
     {
         Visible = 0,
-        Invisible = 4,
         Gone = 8
     }
 
@@ -32,10 +31,7 @@ namespace Android.Views
     {
         private EventHandler click;
 
-        public View(Context context, IAttributeSet attrs = null)
-        {
-            Context = context;
-        }
+        public View(Context context, IAttributeSet attrs = null) { }
 
         public event EventHandler Click
         {
@@ -50,10 +46,9 @@ namespace Android.Views
             }
         }
 
-        public Context Context { get; }
         public int Id { get; set; }
         public ViewStates Visibility { get; set; }
-        public bool Clickable { get; set; }
+        public bool Clickable { get; private set; }
         public Animation Animation { get; private set; }
 
         public void StartAnimation(Animation animation)

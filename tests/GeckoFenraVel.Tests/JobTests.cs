@@ -3,6 +3,7 @@ using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.OS;
+using Android.Preferences;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Views.Animations;
@@ -157,7 +158,7 @@ namespace GeckoFenraVel.Tests
         public void ChapterListFragmentShowsFancyRowsAndOpensAChapter()
         {
             Start();
-            SettingsService.GetInstance(Phone.Top).IsFancyList = true;
+            PreferenceManager.GetDefaultSharedPreferences(Phone.Top).Edit().PutBoolean("IsFancyList", true).Apply();
             var fragment = new ChapterListFragment();
             Phone.Top.FragmentManager.BeginTransaction().Replace(Resource.Id.frame_main, fragment).Commit();
 
@@ -172,7 +173,7 @@ namespace GeckoFenraVel.Tests
         public void ElementListItemFragmentRevealsItsCardOnceThePageHasLoaded()
         {
             Start();
-            SettingsService.GetInstance(Phone.Top).IsFancyDetails = true;
+            PreferenceManager.GetDefaultSharedPreferences(Phone.Top).Edit().PutBoolean("IsFancyDetails", true).Apply();
             var arguments = new Bundle();
             arguments.PutString("ElementTitle", "Work");
             arguments.PutString("ElementBody", "<p>Work is force times distance.</p>");

@@ -33,17 +33,9 @@ namespace Gecko.FenraVel.Droid.Infrastructure.Services
             set { preferences.Edit().PutBoolean("IsPremium", value).Apply(); }
         }
 
-        public bool IsFancyList
-        {
-            get { return preferences.GetBoolean("IsFancyList", false); }
-            set { preferences.Edit().PutBoolean("IsFancyList", value).Apply(); }
-        }
+        public bool IsFancyList => preferences.GetBoolean("IsFancyList", false);
 
-        public bool IsFancyDetails
-        {
-            get { return preferences.GetBoolean("IsFancyDetails", false); }
-            set { preferences.Edit().PutBoolean("IsFancyDetails", value).Apply(); }
-        }
+        public bool IsFancyDetails => preferences.GetBoolean("IsFancyDetails", false);
 
         public static SettingsService GetInstance(Context context)
         {
