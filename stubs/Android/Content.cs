@@ -88,6 +88,7 @@ namespace Android.Content
         bool GetBoolean(string key, bool defValue);
         ISharedPreferencesEditor Edit();
         void RegisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener);
+        void UnregisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener);
     }
 
     public interface ISharedPreferencesEditor
@@ -106,7 +107,7 @@ namespace Android.Content
     internal class SharedPreferences : ISharedPreferences
     {
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        private readonly List<ISharedPreferencesOnSharedPreferenceChangeListener> listeners = new List<ISharedPreferencesOnSharedPreferenceChangeListener>();
+        internal readonly List<ISharedPreferencesOnSharedPreferenceChangeListener> listeners = new List<ISharedPreferencesOnSharedPreferenceChangeListener>();
 
         public string GetString(string key, string defValue) => Get(key, defValue);
         public int GetInt(string key, int defValue) => Get(key, defValue);
@@ -116,6 +117,11 @@ namespace Android.Content
         public void RegisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener)
         {
             listeners.Add(listener);
+        }
+
+        public void UnregisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener)
+        {
+            listeners.Remove(listener);
         }
 
         private T Get<T>(string key, T defValue) => values.TryGetValue(key, out var value) ? (T)value : defValue;

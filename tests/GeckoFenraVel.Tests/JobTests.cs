@@ -152,6 +152,7 @@ namespace GeckoFenraVel.Tests
             Tap("English");
             Assert.Contains("== Physics ==", Screen);
             Assert.Contains("* [ic_kinematics] | Kinematics | Position, velocity and acceleration", Screen);
+            Assert.All(((SharedPreferences)PreferenceManager.Default).listeners, o => Assert.Contains((Activity)o, Activity.Stack));
         }
 
         [Fact]

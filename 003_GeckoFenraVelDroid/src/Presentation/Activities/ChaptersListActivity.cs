@@ -58,6 +58,14 @@ namespace Gecko.FenraVel.Droid.Presentation.Activities
             this.AnalyticsOnResume();
         }
 
+        protected override void OnDestroy()
+        {
+            //Remove the handler so a destroyed instance no longer hears of settings changes
+            PreferenceManager.GetDefaultSharedPreferences(this).UnregisterOnSharedPreferenceChangeListener(this);
+
+            base.OnDestroy();
+        }
+
         #region Auxiliar_Methods
 
         protected override int GetSetContentViewId()
@@ -108,7 +116,7 @@ namespace Gecko.FenraVel.Droid.Presentation.Activities
         {
             //Add a handler so activities are receive notification of settings change (fire and forget - don't care when they process it as long as they do)
             var prefs = PreferenceManager.GetDefaultSharedPreferences(this);
-            // The listener is registered on each creation and never removed in the code shown.
+            // The listener is registered on each creation and removed in OnDestroy.
             prefs.RegisterOnSharedPreferenceChangeListener(this);
         }
 

@@ -26,9 +26,10 @@ namespace Gecko.FenraVel.Droid.Presentation.Adapters
             var resourceName = item.Icon;
             var resourceIdentifier = this.Context.Resources.GetIdentifier(resourceName, "drawable", this.Context.PackageName);
 
-            //Nothing Found, Skip Code
+            //Nothing Found, Clear The Recycled Icon
             if (resourceIdentifier == 0)
             {
+                viewHolder.Image = null;
                 return;
             }
 

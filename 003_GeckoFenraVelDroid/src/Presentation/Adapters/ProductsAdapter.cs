@@ -21,6 +21,7 @@ namespace Gecko.FenraVel.Droid.Presentation.Adapters
             var resource = Context.Resources.GetIdentifier(item.Icon, "drawable", Context.PackageName);
             if (resource == 0)
             {
+                viewHolder.Image = null;
                 return;
             }
 

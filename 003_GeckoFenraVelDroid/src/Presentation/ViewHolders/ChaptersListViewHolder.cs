@@ -49,8 +49,7 @@ namespace Gecko.FenraVel.Droid.Presentation.ViewHolders
         }
 
         /// <summary>
-        /// Write-only; callers set the icon but never read it back. A recycled row keeps its
-        /// previous icon until a new one is set.
+        /// Write-only; callers set the icon but never read it back.
         /// </summary>
         public Drawable Image
         {
