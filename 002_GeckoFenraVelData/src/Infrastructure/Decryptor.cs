@@ -19,21 +19,21 @@ namespace Gecko.FenraVel.Data.Infrastructure
             // Key (32 bytes) must be taken before the IV (16 bytes): both come from one derivation
             // stream, so swapping the calls changes both values.
             var key = derivedBytes.GetBytes(256 / 8);
-            var four = derivedBytes.GetBytes(128 / 8);
+            var iv = derivedBytes.GetBytes(128 / 8);
             // Throws FormatException when the text is not valid Base64.
-            var base64 = Convert.FromBase64String(encryptedText);
-            return DecryptStringFromBytes(base64, key, four);
+            var cipherText = Convert.FromBase64String(encryptedText);
+            return DecryptStringFromBytes(cipherText, key, iv);
         }
 
-        private static string DecryptStringFromBytes(byte[] cipherText, byte[] key, byte[] four)
+        private static string DecryptStringFromBytes(byte[] cipherText, byte[] key, byte[] iv)
         {
             // An empty Base64 string decodes to zero bytes and is rejected here.
             if (cipherText == null || cipherText.Length <= 0)
                 throw new ArgumentNullException("cipherText");
             if (key == null || key.Length <= 0)
                 throw new ArgumentNullException("key");
-            if (four == null || four.Length <= 0)
-                throw new ArgumentNullException("four");
+            if (iv == null || iv.Length <= 0)
+                throw new ArgumentNullException("iv");
 
             string plaintext;
             // Uses the provider defaults, CBC with PKCS7 padding; a wrong key or IV usually
@@ -41,7 +41,7 @@ namespace Gecko.FenraVel.Data.Infrastructure
             using (var aes = new AesCryptoServiceProvider())
             {
                 aes.Key = key;
-                aes.IV = four;
+                aes.IV = iv;
  
                 var decryptor = aes.CreateDecryptor(aes.Key, aes.IV);
 
