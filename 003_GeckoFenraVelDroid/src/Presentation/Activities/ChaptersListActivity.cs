@@ -35,7 +35,7 @@ namespace Gecko.FenraVel.Droid.Presentation.Activities
             base.OnCreate(savedInstanceState);
 
             //Initialize Services
-            this.InitializeLister();
+            this.InitializeListener();
             // Must run before the content fragment is added, since the fragment checks installed
             // packages when an app item is tapped.
             this.InitializeServices();
@@ -112,7 +112,7 @@ namespace Gecko.FenraVel.Droid.Presentation.Activities
             analyticsService.TrackScreen("TableIndex");
         }
 
-        private void InitializeLister()
+        private void InitializeListener()
         {
             //Add a handler so activities are receive notification of settings change (fire and forget - don't care when they process it as long as they do)
             var prefs = PreferenceManager.GetDefaultSharedPreferences(this);
@@ -132,18 +132,18 @@ namespace Gecko.FenraVel.Droid.Presentation.Activities
         {
             //Initialize Drawer Fragment
             var fragment = new LeftMenuFragment();
-            var fragmentManager = FragmentManager.BeginTransaction();
-            fragmentManager.Replace(Resource.Id.frame_menu, fragment);
-            fragmentManager.Commit();
+            var transaction = FragmentManager.BeginTransaction();
+            transaction.Replace(Resource.Id.frame_menu, fragment);
+            transaction.Commit();
         }
 
         private void InitializeContentFragment()
         {
             //Initialize Content Fragment
             var fragment = new ChaptersListFragment();
-            var fragmentManager = FragmentManager.BeginTransaction();
-            fragmentManager.Replace(Resource.Id.frame_main, fragment);
-            fragmentManager.Commit();
+            var transaction = FragmentManager.BeginTransaction();
+            transaction.Replace(Resource.Id.frame_main, fragment);
+            transaction.Commit();
         }
         #endregion
     }
