@@ -124,11 +124,11 @@ namespace Gecko.FenraVel.Droid.Infrastructure.Services
         public static string FormatMessage(Exception exception, bool handled)
         {
             var token = FormatToken(exception);
-            var stage = FormatException(exception);
+            var formattedException = FormatException(exception);
             
             var message = string.Format(
                 "IsHandled: {3}{1}Token: {0}{1}{2}{1}",
-                token, Environment.NewLine, stage, handled);
+                token, Environment.NewLine, formattedException, handled);
 
             return message;
         }
