@@ -85,8 +85,7 @@ namespace Gecko.FenraVel.Droid.Presentation.Fragments
                 // false and the next start retries.
                 if (SettingsService.IsBillingInitialized == false)
                 {
-                    var context = this.Activity;
-                    var configuration = await new BillingConfigurationService(context).GetConfiguration();
+                    var configuration = await new BillingConfigurationService(this.Activity).GetConfiguration();
                     var billingService = new BillingService(configuration);
                     var billingStatus = await billingService.GetStatus();
 
@@ -96,8 +95,7 @@ namespace Gecko.FenraVel.Droid.Presentation.Fragments
                     {
                         if (billingStatus.IsPremium.Value)
                         {
-                            var instance = SettingsService.GetInstance(this.Activity);
-                            instance.IsPremium = true;
+                            SettingsService.GetInstance(this.Activity).IsPremium = true;
                         }
                     }
 
