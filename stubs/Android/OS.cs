@@ -19,6 +19,7 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
+        Lollipop = 21,
         M = 23
     }
 

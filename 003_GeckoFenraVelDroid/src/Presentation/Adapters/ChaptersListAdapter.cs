@@ -34,7 +34,7 @@ namespace Gecko.FenraVel.Droid.Presentation.Adapters
             }
 
             //Version 23 and Above
-            if ((int)Build.VERSION.SdkInt >= 23)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 viewHolder.Image = this.Context.Resources.GetDrawable(resourceIdentifier, this.Context.Theme);
             }

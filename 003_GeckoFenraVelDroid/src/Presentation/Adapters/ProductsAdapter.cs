@@ -25,7 +25,7 @@ namespace Gecko.FenraVel.Droid.Presentation.Adapters
                 return;
             }
 
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
+            if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.M)
             {
                 viewHolder.Image = Context.Resources.GetDrawable(resource, Context.Theme);
             }

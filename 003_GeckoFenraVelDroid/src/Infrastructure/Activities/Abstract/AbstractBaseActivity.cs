@@ -28,11 +28,11 @@ namespace Gecko.FenraVel.Droid.Infrastructure.Activities.Abstract
 
         private void InitializeStatusBarColor()
         {
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 Window.AddFlags(WindowManagerFlags.DrawsSystemBarBackgrounds);
                 Window.ClearFlags(WindowManagerFlags.TranslucentStatus);
-                if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
                 {
                     Window.SetStatusBarColor(Resources.GetColor(Resource.Color.actionbar_secondary, Theme));
                 }
