@@ -10,7 +10,7 @@ using Xunit;
 
 namespace GeckoFenraVel.Tests
 {
-    public class RuleTests : DeviceTest
+    public class ServiceTests : DeviceTest
     {
         [Fact]
         public async Task ServicesReadTheTablesAndDecryptSafeBodies()
@@ -87,10 +87,10 @@ namespace GeckoFenraVel.Tests
 
             var message = ExceptionFormatterService.FormatMessage(exception, false);
 
-            Assert.StartsWith("IsHandled: False" + Environment.NewLine + "Token: RuleTests Fail InvalidOperationException" + Environment.NewLine, message);
+            Assert.StartsWith("IsHandled: False" + Environment.NewLine + "Token: ServiceTests Fail InvalidOperationException" + Environment.NewLine, message);
             Assert.Contains("Message: outer", message);
             Assert.Contains("Inner Exception: System.FormatException", message);
-            Assert.Contains("GeckoFenraVel.Tests.RuleTests Fail ( System.Int32 depth )", message);
+            Assert.Contains("GeckoFenraVel.Tests.ServiceTests Fail ( System.Int32 depth )", message);
         }
 
         private static void Fail(int depth = 0)

@@ -16,7 +16,7 @@ using Xunit;
 
 namespace GeckoFenraVel.Tests
 {
-    public class JobTests : DeviceTest
+    public class ScreenTests : DeviceTest
     {
         [Fact]
         public void StartShowsMenuAndActiveChaptersThenApps()
